@@ -86,7 +86,6 @@ namespace ButtonDemo
             // 此為 Windows.Forms Class Designer 設計工具
             // 所需呼叫的函式。
             //
-            g = CreateGraphics();
             InitializeComponent();
         }
 
@@ -148,6 +147,8 @@ namespace ButtonDemo
 
         private void Draw()
         {
+            if (g == null)
+                g = CreateGraphics();
             switch (this.bStatus)
             {
                 case ButtonStatus.Unfocus:
