@@ -124,6 +124,7 @@ namespace WlsVerify.Tests
                 try { new TcpClient("127.0.0.1", 8080).Close(); return; }
                 catch (SocketException) { Thread.Sleep(100); }
             }
+            throw new Exception("the stand-in did not start");
         }
 
         public void Dispose()
