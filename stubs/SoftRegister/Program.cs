@@ -41,7 +41,13 @@ public class SoftRegister(string questionsFile)
     public bool CheckAnswer(string LicenseResponse, int QuestionID, string Answer, out WebLocksmithStatus status)
     {
         string[][] questions = Read();
-        status = QuestionID >= 1 && QuestionID <= questions.Length ? WebLocksmithStatus.Successful : WebLocksmithStatus.OtherException;
-        return status == WebLocksmithStatus.Successful && questions[QuestionID - 1].Length > 1 && questions[QuestionID - 1][1] == Answer;
+        if (QuestionID < 1 || QuestionID > questions.Length)
+        {
+            status = WebLocksmithStatus.OtherException;
+            return false;
+        }
+        status = WebLocksmithStatus.Successful;
+        string[] line = questions[QuestionID - 1];
+        return line.Length > 1 && line[1] == Answer;
     }
 }
