@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ButtonDemo;
@@ -30,11 +29,6 @@ namespace WlsVerify.Tests
             }
         }
 
-        static void MouseEnter(Control c)
-        {
-            typeof(Control).GetMethod("OnMouseEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
-        }
-
         [Fact]
         public void ShownAfterLoadItDrawsThePictureOfItsState()
         {
@@ -49,9 +43,9 @@ namespace WlsVerify.Tests
                 form.Load += delegate { button.Visible = false; };
                 var steps = new Queue<Action>(new Action[] {
                     () => button.Visible = true,
-                    () => { seen.Add(Screen(button, 15, 15)); seen.Add(Screen(button, 5, 5)); MouseEnter(button); },
+                    () => { seen.Add(Screen(button, 15, 15)); seen.Add(Screen(button, 5, 5)); Harness.Raise(button, "OnMouseEnter"); },
                     () => { seen.Add(Screen(button, 5, 5)); button.Enabled = false; },
-                    () => { seen.Add(Screen(button, 5, 5)); MouseEnter(button); },
+                    () => { seen.Add(Screen(button, 5, 5)); Harness.Raise(button, "OnMouseEnter"); },
                     () => { seen.Add(Screen(button, 5, 5)); button.Enabled = true; },
                     () => { seen.Add(Screen(button, 5, 5)); form.Close(); } });
                 var timer = new System.Windows.Forms.Timer { Interval = 300 };

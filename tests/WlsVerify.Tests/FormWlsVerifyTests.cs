@@ -38,9 +38,10 @@ namespace WlsVerify.Tests
 
         public static readonly string Activated = new string('A', 256);
 
-        public static void Click(Control c)
+        // Raises one of a control's events as the user's mouse would, e.g. Raise(c, "OnClick").
+        public static void Raise(Control c, string onEvent)
         {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
+            typeof(Control).GetMethod(onEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
         }
 
         // Runs the form until it exits. Every message box is read and closed; each step runs in turn once
@@ -149,7 +150,7 @@ namespace WlsVerify.Tests
         {
             form.Controls["Edit_A1"].Text = a1;
             form.Controls["Edit_A2"].Text = a2;
-            Harness.Click(form.Controls["btn_OK"]);
+            Harness.Raise(form.Controls["btn_OK"], "OnClick");
         }
 
         [Fact]
@@ -195,7 +196,7 @@ namespace WlsVerify.Tests
         [Fact]
         public void CancelClosesTheForm()
         {
-            Assert.Empty(Harness.Run(form => Harness.Click(form.Controls["btn_Cancel"])));
+            Assert.Empty(Harness.Run(form => Harness.Raise(form.Controls["btn_Cancel"], "OnClick")));
         }
     }
 }
