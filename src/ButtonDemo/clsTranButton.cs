@@ -59,7 +59,7 @@ namespace ButtonDemo
                 else        //disabled
                     bStatus = ButtonStatus.Disable;
 
-                Draw();
+                Invalidate();
             }
         }
         #endregion  公開屬性 end
@@ -98,6 +98,10 @@ namespace ButtonDemo
             {
                 components.Dispose();
             }
+            if (disposing && g != null)
+            {
+                g.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -131,7 +135,7 @@ namespace ButtonDemo
                 return;
 
             bStatus = ButtonStatus.Focus;
-            Draw();
+            Invalidate();
         }
         /// <summary>
         /// 滑鼠離開按鈕時
@@ -142,7 +146,7 @@ namespace ButtonDemo
                 return;
 
             bStatus = ButtonStatus.Unfocus;
-            Draw();
+            Invalidate();
         }
 
         private void Draw()
@@ -152,8 +156,7 @@ namespace ButtonDemo
             switch (this.bStatus)
             {
                 case ButtonStatus.Unfocus:
-                    // With no picture set for the current state nothing is drawn, so whatever was
-                    // drawn before stays visible.
+                    // With no picture set for the current state nothing is drawn over the background.
                     if (bUnfocus == null)
                         return;
                     // MakeTransparent alters the assigned bitmap itself, so the caller's bitmap

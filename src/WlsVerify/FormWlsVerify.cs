@@ -305,6 +305,7 @@ namespace WlsVerify
 			this.Text = "360 Degree Web FACE Web LockSmith";
 			this.TopMost = true;
 			this.Load += new System.EventHandler(this.FormWlsVerify_Load);
+			this.Closed += new System.EventHandler(this.FormWlsVerify_Closed);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 
@@ -314,6 +315,8 @@ namespace WlsVerify
 		private WlsVerify.WS3SoftRegister.Question_Info[] m_qi;
 		private string m_LicenseResponse;
 		private Thread WlsVerifyThread;
+		private string[] m_Answer = new string[4];
+		private string m_sError;
 
 		private void ShowMessage(string Msg)
 		{
@@ -493,7 +496,10 @@ namespace WlsVerify
 		{
 			ShowMessage("Verifying your answer, Please wait...");
 			btn_OK.Enabled = false;
+			for (int i = 0; i < 4; i++)
+				m_Answer[i] = Edit_A[i].Text.Trim();
 			WlsVerifyThread = new Thread(new ThreadStart(WlsVerifyThreadProc));
+			WlsVerifyThread.IsBackground = true;
 			WlsVerifyThread.Start(); 
 		}
 
@@ -513,13 +519,14 @@ namespace WlsVerify
 			WS3SoftRegister.SoftRegister webservice = 
 				new WS3SoftRegister.SoftRegister();
 			m_bPass = true;
+			m_sError = null;
 			bool b;
 			for(int i = 0; i < iNum; i++)
 			{				
 				try
 				{
 					b = webservice.CheckAnswer(m_LicenseResponse,
-						m_qi[i].QuestionID, Edit_A[i].Text.Trim(), out wlStatus);
+						m_qi[i].QuestionID, m_Answer[i], out wlStatus);
 					if ((false == b) || (WS3SoftRegister.WebLocksmithStatus.Successful != wlStatus))
 					{
 						m_bPass = false;
@@ -528,8 +535,7 @@ namespace WlsVerify
 				}
 				catch (System.Net.WebException)
 				{
-					MessageBox.Show(this, "Can't connect to WebLockSmith server, please check your internet connection.", 
-						this.Text, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+					m_sError = "Can't connect to WebLockSmith server, please check your internet connection.";
 					m_bPass = false;
 					break;
 				}
@@ -540,8 +546,7 @@ namespace WlsVerify
 				}
 				catch (Exception ex)
 				{
-					MessageBox.Show(this, ex.Message, this.Text, 
-						MessageBoxButtons.OK, MessageBoxIcon.Stop);
+					m_sError = ex.Message;
 					m_bPass = false;
 					break;
 				}
@@ -552,6 +557,10 @@ namespace WlsVerify
 
 		private void WlsVerifyFinish()
 		{
+			if (this.IsDisposed)
+			{
+				return;
+			}
 			if (this.InvokeRequired)
 			{
 				WlsFinishCallback d = new WlsFinishCallback(WlsVerifyFinish);
@@ -559,6 +568,11 @@ namespace WlsVerify
 			}
 			else
 			{
+				if (null != m_sError)
+				{
+					MessageBox.Show(this, m_sError, this.Text, 
+						MessageBoxButtons.OK, MessageBoxIcon.Stop);
+				}
 				ShowQuestion();
 				if (m_bPass)
 				{
@@ -584,6 +598,14 @@ namespace WlsVerify
 				WlsVerifyThread.Abort();
 			}
 			this.Close();
+		}
+
+		private void FormWlsVerify_Closed(object sender, System.EventArgs e)
+		{
+			if ((null != WlsVerifyThread) && (WlsVerifyThread.IsAlive))
+			{
+				WlsVerifyThread.Abort();
+			}
 		}
 	}
 }

@@ -44,10 +44,11 @@ namespace WlsVerify.Tests
                 var steps = new Queue<Action>(new Action[] {
                     () => button.Visible = true,
                     () => { seen.Add(Screen(button, 15, 15)); seen.Add(Screen(button, 5, 5)); Harness.Raise(button, "OnMouseEnter"); },
-                    () => { seen.Add(Screen(button, 5, 5)); button.Enabled = false; },
+                    () => { seen.Add(Screen(button, 5, 5)); Harness.Raise(button, "OnMouseLeave"); },
+                    () => { seen.Add(Screen(button, 15, 15)); button.Enabled = false; },
                     () => { seen.Add(Screen(button, 5, 5)); Harness.Raise(button, "OnMouseEnter"); },
                     () => { seen.Add(Screen(button, 5, 5)); button.Enabled = true; },
-                    () => { seen.Add(Screen(button, 5, 5)); form.Close(); } });
+                    () => { seen.Add(Screen(button, 5, 5)); seen.Add(Screen(button, 15, 15)); form.Close(); } });
                 var timer = new System.Windows.Forms.Timer { Interval = 300 };
                 timer.Tick += delegate { steps.Dequeue()(); };
                 timer.Start();
@@ -57,7 +58,7 @@ namespace WlsVerify.Tests
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             Assert.True(thread.Join(30000));
-            Assert.Equal(new[] { Color.Yellow, Color.Blue, Color.Lime, Color.Gray, Color.Gray, Color.Blue }.Select(c => c.ToArgb()), seen.Select(c => c.ToArgb()));
+            Assert.Equal(new[] { Color.Yellow, Color.Blue, Color.Lime, Color.Yellow, Color.Gray, Color.Gray, Color.Blue, Color.Yellow }.Select(c => c.ToArgb()), seen.Select(c => c.ToArgb()));
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -21,11 +22,20 @@ namespace WlsVerify.Tests
     {
         static Harness()
         {
+            // As under a debugger on Windows: a control used off its own thread throws.
+            Control.CheckForIllegalCrossThreadCalls = true;
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "wlsverify-tests-" + Guid.NewGuid()));
-            // Mono's settings provider reads the config of the test host's exe, so the program's setting
-            // is given here the value that its WlsVerify.exe.config holds.
+            Server(StandInUrl);
+        }
+
+        // Mono's settings provider reads the config of the test host's exe, so the program's setting
+        // is given here the value that its WlsVerify.exe.config holds.
+        public static readonly string StandInUrl = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WlsVerify.exe.config")).Root.Descendants("value").Single().Value;
+
+        public static void Server(string url)
+        {
             var settings = (SettingsBase)typeof(FormWlsVerify).Assembly.GetType("WlsVerify.Properties.Settings").GetProperty("Default").GetValue(null);
-            settings["WlsVerify_WS3SoftRegister_SoftRegister"] = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WlsVerify.exe.config")).Root.Descendants("value").Single().Value;
+            settings["WlsVerify_WS3SoftRegister_SoftRegister"] = url;
         }
 
         // null: no 360dws key at all.
@@ -144,6 +154,7 @@ namespace WlsVerify.Tests
             this.standIn = standIn;
             File.WriteAllLines(standIn.Questions, new[] { "First pet?|Rex", "Born in?|Taipei" });
             Harness.Registry360dws(Harness.Activated);
+            Harness.Server(Harness.StandInUrl);
         }
 
         static void Answer(Form form, string a1, string a2)
@@ -191,6 +202,32 @@ namespace WlsVerify.Tests
             });
             Assert.Equal(new[] { "Your answer isn't correct!" }, said);
             Assert.Null(Registry.LocalMachine.OpenSubKey("software\\cymelor\\360dws").GetValue("WlsResult"));
+        }
+
+        [Fact]
+        public void ANetworkErrorInTheCheckIsShownAndTheQuestionsComeBack()
+        {
+            List<string> said = Harness.Run(form => { Harness.Server("http://127.0.0.1:1/"); Answer(form, "Rex", "Taipei"); }, form => form.Close());
+            Assert.Equal(new[] { "Can't connect to WebLockSmith server, please check your internet connection.", "Your answer isn't correct!" }, said);
+        }
+
+        [Fact]
+        public void ClosingTheWindowWhileTheCheckRunsEndsTheCheck()
+        {
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            Thread check = null;
+            Assert.Empty(Harness.Run(form =>
+            {
+                Harness.Server("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/");
+                Answer(form, "Rex", "Taipei");
+                check = (Thread)typeof(FormWlsVerify).GetField("WlsVerifyThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                form.Close();
+            }));
+            // Left running, the check would wait on the silent server, then call into the closed form.
+            bool ended = check.Join(5000);
+            silent.Stop();
+            Assert.True(ended);
         }
 
         [Fact]
