@@ -43,7 +43,7 @@ namespace ButtonDemo
             set { bDisable = value; }
         }
 
-        public bool Enabled //用來 Disable用的
+        public new bool Enabled //用來 Disable用的
         {
             get
             {
@@ -69,7 +69,7 @@ namespace ButtonDemo
         private Bitmap bUnfocus;
         private Bitmap bDisable;
 
-        private clsTranButton.ButtonStatus bStatus;
+        private ButtonStatus bStatus;
         private System.Drawing.Graphics g;
         /// <summary>
         /// Pixels of this colour become transparent unless TransparentKey is set before the picture
