@@ -312,7 +312,7 @@ namespace WlsVerify
 		}
 		#endregion
 		private bool m_bPass;
-		private WlsVerify.WS3SoftRegister.Question_Info[] m_qi;
+		private WS3SoftRegister.Question_Info[] m_qi;
 		private string m_LicenseResponse;
 		private Thread WlsVerifyThread;
 		private string[] m_Answer = new string[4];
@@ -520,12 +520,11 @@ namespace WlsVerify
 				new WS3SoftRegister.SoftRegister();
 			m_bPass = true;
 			m_sError = null;
-			bool b;
 			for(int i = 0; i < iNum; i++)
 			{				
 				try
 				{
-					b = webservice.CheckAnswer(m_LicenseResponse,
+					bool b = webservice.CheckAnswer(m_LicenseResponse,
 						m_qi[i].QuestionID, m_Answer[i], out wlStatus);
 					if ((false == b) || (WS3SoftRegister.WebLocksmithStatus.Successful != wlStatus))
 					{
