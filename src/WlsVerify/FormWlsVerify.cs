@@ -592,10 +592,7 @@ namespace WlsVerify
 
 		private void btn_Cancel_Click(object sender, System.EventArgs e)
 		{
-			if ((null != WlsVerifyThread) && (WlsVerifyThread.IsAlive))
-			{
-				WlsVerifyThread.Abort();
-			}
+			// Closing aborts a running check (FormWlsVerify_Closed).
 			this.Close();
 		}
 
